@@ -113,6 +113,7 @@ namespace jQueryPad__ {
             string toCopyDir = tempPath.Substring(0, tempPath.LastIndexOf(@"\"));
             File.Copy(currentDir + @"Templates\jquery.js", toCopyDir + @"\jquery.js", true);
 
+            previewPage.SuppressScriptErrors(true);
             previewPage.Navigate(new Uri(tempPath));
 
             txtFile.Text = tempPath;
