@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Threading;
-using jQueryPad__;
 using Xunit;
 
 namespace jQueryPad__.Tests {
