@@ -122,20 +122,25 @@ namespace jQueryPad__ {
         protected IEnumerable<Browser> GetBrowsers() {
             // Each App Paths subkey whose name starts with one of these prefixes,
             // case-insensitively, yields one Browser. Its default value is the executable path.
-            RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths");
-            string[] subNames = rk.GetSubKeyNames();
-            foreach (string s in subNames) {
-                if (s.StartsWith("Firefox", StringComparison.InvariantCultureIgnoreCase)) {
-                    yield return new Browser("Firefox", rk.OpenSubKey(s).GetValue("").ToString());
-                    continue;
-                }
-                if (s.StartsWith("chrome", StringComparison.InvariantCultureIgnoreCase)) {
-                    yield return new Browser("Chrome", rk.OpenSubKey(s).GetValue("").ToString());
-                    continue;
-                }
-                if (s.StartsWith("IExplor", StringComparison.InvariantCultureIgnoreCase)) {
-                    yield return new Browser("Internet Explorer", rk.OpenSubKey(s).GetValue("").ToString());
-                    continue;
+            // The keys are closed when the enumeration ends or is abandoned.
+            using (RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths")) {
+                string[] subNames = rk.GetSubKeyNames();
+                foreach (string s in subNames) {
+                    if (s.StartsWith("Firefox", StringComparison.InvariantCultureIgnoreCase)) {
+                        using (RegistryKey sub = rk.OpenSubKey(s))
+                            yield return new Browser("Firefox", sub.GetValue("").ToString());
+                        continue;
+                    }
+                    if (s.StartsWith("chrome", StringComparison.InvariantCultureIgnoreCase)) {
+                        using (RegistryKey sub = rk.OpenSubKey(s))
+                            yield return new Browser("Chrome", sub.GetValue("").ToString());
+                        continue;
+                    }
+                    if (s.StartsWith("IExplor", StringComparison.InvariantCultureIgnoreCase)) {
+                        using (RegistryKey sub = rk.OpenSubKey(s))
+                            yield return new Browser("Internet Explorer", sub.GetValue("").ToString());
+                        continue;
+                    }
                 }
             }
         }
