@@ -102,21 +102,21 @@ namespace jQueryPad__ {
                             + ".html";
             }
 
-            string tempPath = this.savePath.Length > 0 ? this.savePath : this.temp;
-            StreamWriter sw = new StreamWriter(tempPath, false, System.Text.Encoding.UTF8);
+            string pagePath = this.savePath.Length > 0 ? this.savePath : this.temp;
+            StreamWriter sw = new StreamWriter(pagePath, false, System.Text.Encoding.UTF8);
             sw.Write(htmlStr);
             sw.Close();
             sw.Dispose();
 
             // For "C:\pages\a.html" this gives "C:\pages". jquery.js is copied there, overwriting
             // any existing copy.
-            string toCopyDir = tempPath.Substring(0, tempPath.LastIndexOf(@"\"));
+            string toCopyDir = pagePath.Substring(0, pagePath.LastIndexOf(@"\"));
             File.Copy(currentDir + @"Templates\jquery.js", toCopyDir + @"\jquery.js", true);
 
             previewPage.SuppressScriptErrors(true);
-            previewPage.Navigate(new Uri(tempPath));
+            previewPage.Navigate(new Uri(pagePath));
 
-            txtFile.Text = tempPath;
+            txtFile.Text = pagePath;
         }
 
         protected IEnumerable<Browser> GetBrowsers() {
