@@ -85,13 +85,11 @@ namespace jQueryPad__ {
             }
 
 
-            string htmlBody = txtHtml.Text;
-            string jsBody = txtJs.Text;
             // Every occurrence of each marker is replaced. HTML containing "$JavascriptBody" also
             // receives the script, because the HTML is inserted first.
             string htmlStr = this.tpl
-                                .Replace("$HtmlBody", htmlBody)
-                                .Replace("$JavascriptBody", jsBody);
+                                .Replace("$HtmlBody", txtHtml.Text)
+                                .Replace("$JavascriptBody", txtJs.Text);
 
             // One random name per session, e.g. "<32 hex digits>.html" in the InternetCache
             // folder.
@@ -124,8 +122,7 @@ namespace jQueryPad__ {
             // case-insensitively, yields one Browser. Its default value is the executable path.
             // The keys are closed when the enumeration ends or is abandoned.
             using (RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths")) {
-                string[] subNames = rk.GetSubKeyNames();
-                foreach (string s in subNames) {
+                foreach (string s in rk.GetSubKeyNames()) {
                     if (s.StartsWith("Firefox", StringComparison.InvariantCultureIgnoreCase)) {
                         using (RegistryKey sub = rk.OpenSubKey(s))
                             yield return new Browser("Firefox", sub.GetValue("").ToString());
